@@ -67,10 +67,10 @@ namespace CoreLibrary.Core.General
         {
             try
             {
-                // CodeBase is a URI, so GetDirectoryName leaves a "file:\" prefix that the next
-                // line strips.
+                // CodeBase is a URI, so GetDirectoryName leaves a "file:\" prefix (Windows) or a
+                // "file:" one (Mono) that the next line strips.
                 string path = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-                path = path.Replace("file:\\", "");
+                path = path.Replace("file:\\", "").Replace("file:", "");
                 this.SetAttribute("APPLICATIONPATH", path);
                 try
                 {
@@ -80,8 +80,6 @@ namespace CoreLibrary.Core.General
                     {
                         DirectoryInfo df = new DirectoryInfo(System.Configuration.ConfigurationManager.AppSettings["ExceptionsPath"]);
                         if (!df.Exists) df.Create();
-                        // Stored under EXCEPTIONSPATH, but the ExceptionPath property reads
-                        // EXCEPTIONPATH, so it returns empty.
                         this.SetAttribute("EXCEPTIONSPATH", df.FullName.Replace("file:\\", ""));
                     }
                 }
@@ -185,7 +183,7 @@ namespace CoreLibrary.Core.General
         }
 
         public string ApplicationPath { get { return this.GetAttributeAsString("APPLICATIONPATH"); } }
-        public string ExceptionPath { get { return this.GetAttributeAsString("EXCEPTIONPATH"); } }
+        public string ExceptionPath { get { return this.GetAttributeAsString("EXCEPTIONSPATH"); } }
 
         /// <summary>
         /// Created on first access and stored, so later calls share the same DataSet.
