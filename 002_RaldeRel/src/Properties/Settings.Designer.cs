@@ -103,7 +103,7 @@ namespace RaldeRel.Properties {
         }
         
         [global::System.Configuration.ApplicationScopedSettingAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("VT Desktop Validación de licencia")]
+        [global::System.Configuration.DefaultSettingValueAttribute("Validación de licencia de VT Desktop")]
         public string LicenseNumber_es {
             get {
                 return ((string)(this["LicenseNumber_es"]));
