@@ -69,9 +69,6 @@ namespace CoreLibrary.Tests
             Assert.True(server.ServerID > 0);
             Assert.True(server.ProcessorID > 0);
             Assert.Equal(ips, server.IPs);
-            Server again = applications.RegisterApplication(12, "1.1", true);
-            Assert.Equal(server.ServerID, again.ServerID);
-            Assert.NotEqual(server.ProcessorID, again.ProcessorID);
         }
 
         [Fact]

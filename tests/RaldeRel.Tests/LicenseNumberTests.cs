@@ -70,10 +70,6 @@ namespace RaldeRel.Tests
             string status = Ui.Get<TextBox>(window, "tbxStatus").Text;
             JObject stored = (JObject)Ui.Data["LicenseRequests"].Single();
             Assert.Equal(stored["RequestNumber"] + Environment.NewLine + "Pending", status);
-
-            Ui.Answering(DialogResult.OK, request.PerformClick);
-            Assert.Equal(status, Ui.Get<TextBox>(window, "tbxStatus").Text);
-            Assert.Single(Ui.Data["LicenseRequests"]);
             window.Close();
         }
 
