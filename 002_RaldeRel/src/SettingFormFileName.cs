@@ -151,7 +151,7 @@ namespace RaldeRel
                     String reqSvc = "tkn=" + tkn +
                     "&key=SAVE_FORMFILENAME" + 
                     "&f1=" + key.ToString()+ "|" + id.ToString() +
-                    "&f2=" + fileName +
+                    "&f2=" + Uri.EscapeDataString(fileName) +
                     "&f3=" + delete.ToString() +
                     "&lan=" + parameters["lan"].ToString() + 
                     "&LicenseNumber=" + Properties.Settings.Default.LicenseNumber;

@@ -12,7 +12,7 @@ namespace CoreLibrary.Tests
     public class EncryptedConnectionTests
     {
         [Fact]
-        public void GetConnectionOpensDecryptedTargetAndCachesIt()
+        public void GetConnectionOpensDecryptedTargetAndGivesEachCallerItsOwn()
         {
             string target = "Server=127.0.0.1,14332;User Id=sa;Password=sa;Database=Orders";
             string cipher = new Encryption().Encrypt(target, "orderpass", "INIT_VECTOR_16CH", 256);
@@ -23,12 +23,14 @@ namespace CoreLibrary.Tests
             Assert.Equal(ConnectionState.Open, conn.State);
             Assert.Contains("Database=Orders", conn.ConnectionString);
             Assert.Same(conn, Registry.GetInstance().GetAttribute("CONN_Orders"));
-            conn.Close();
-            Assert.Same(conn, Connection.GetConnection("Orders"));
+            SqlConnection second = Connection.GetConnection("Orders");
+            Assert.NotSame(conn, second);
+            second.Close();
             Assert.Equal(ConnectionState.Open, conn.State);
+            conn.Close();
+            Assert.Equal(ConnectionState.Open, Connection.GetConnection("Orders").State);
 
-            Exception unknown = Assert.Throws<Exception>(() => Connection.GetConnection("Unknown"));
-            Assert.StartsWith("Error getting the connection string from CoreLibrary", unknown.Message);
+            Assert.Throws<InvalidOperationException>(() => Connection.GetConnection("Unknown"));
         }
     }
 }

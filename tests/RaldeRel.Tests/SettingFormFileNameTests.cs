@@ -78,6 +78,10 @@ namespace RaldeRel.Tests
             fileName.Text = "REC_{Customer}";
             Ui.Answering(DialogResult.Yes, save.PerformClick);
             Assert.Equal("REC_{Customer}", (string)Stored("3").Single()["FileName"]);
+
+            fileName.Text = "REC_{Customer}&f3=True+50%";
+            Ui.Answering(DialogResult.Yes, save.PerformClick);
+            Assert.Equal("REC_{Customer}&f3=True+50%", (string)Stored("3").Single()["FileName"]);
             window.Close();
         }
 

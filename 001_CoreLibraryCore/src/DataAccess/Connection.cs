@@ -70,9 +70,9 @@ namespace CoreLibrary.Core.DataAccess
                 }
                 else
                 {
-                    // A cached connection may have been closed by an earlier caller, so it is
-                    // reopened before reuse.
-                    c = (SqlConnection)cServer;
+                    // Each caller gets its own copy of the cached connection, so one caller
+                    // closing it cannot break another that is still using it.
+                    c = (SqlConnection)((ICloneable)cServer).Clone();
                     if(c.State != ConnectionState.Open)
                         c.Open();
                 }

@@ -28,6 +28,8 @@ namespace CoreLibrary.Core.General
 
         private static Registry registry;
 
+        private static readonly object instanceLock = new object();
+
         //Session es un hasthable de valores primitivos o bytearrays
 
         private Hashtable session;
@@ -49,15 +51,17 @@ namespace CoreLibrary.Core.General
 
 
         /// <summary>
-        /// Lazy singleton without locking; two threads on first use may each build and init an
-        /// instance, and one of them is lost.
+        /// Lazy singleton; the lock lets only the first caller build and init the instance.
         /// </summary>
         public static Registry GetInstance()
         {
-            if (registry == null)
+            lock (instanceLock)
             {
-                registry = new Registry();
-                registry.Init();
+                if (registry == null)
+                {
+                    registry = new Registry();
+                    registry.Init();
+                }
             }
             return registry;
         }

@@ -274,14 +274,14 @@ namespace CoreLibrary.Core.Security
 					if(dr.Read())
 					{
 						// The variable is reused: after this it holds the encrypted target string,
-						// or still the decrypted distribution string if no row came back.
+						// or is emptied if no row came back.
 						distributionConnstr = dr["ConnectionString"].ToString();
 					}
+					else distributionConnstr = "";
 
 					if(!dr.IsClosed)dr.Close();
 
-					// If no row was read, distributionConnstr still holds the plain distribution
-					// string, which is then passed to Decrypt as if it were cipher text.
+					// If no row was read, nothing is decrypted and the result stays empty.
 					if(!distributionConnstr.Equals(""))
 					{
 						ciphercnn = Decrypt(distributionConnstr,passPhrase,initVector,keySize);
