@@ -1,6 +1,6 @@
 // Stand-in for Microsoft SQL Server, which can't run here: a small TDS 7.4 server for the
 // System.Data.SqlClient that Mono ships. It accepts any login, answers RPC calls of CoreLibrary's
-// six stored procedures (written here in C#, following 001_CoreLibraryCore/sql/CoreLibrary.sql)
+// six stored procedures (written here in C#, following CoreLibrary/sql/CoreLibrary.sql)
 // and keeps their tables in a JSON data file. No SQL batches, no encryption, no transactions.
 using System;
 using System.Collections.Generic;
