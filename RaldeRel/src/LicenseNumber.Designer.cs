@@ -120,7 +120,7 @@ namespace RaldeRel
             this.btnRequestLicense.TabIndex = 8;
             this.btnRequestLicense.Text = "Request license";
             this.btnRequestLicense.UseVisualStyleBackColor = true;
-            this.btnRequestLicense.Click += new System.EventHandler(this.lblRequestLicense_Click);
+            this.btnRequestLicense.Click += new System.EventHandler(this.btnRequestLicense_Click);
             // 
             // tbxStatus
             // 

@@ -181,7 +181,7 @@ namespace RaldeRel
             Properties.Settings.Default.Save();
         }
 
-        private void lblRequestLicense_Click(object sender, EventArgs e)
+        private void btnRequestLicense_Click(object sender, EventArgs e)
         {
             try
             {
