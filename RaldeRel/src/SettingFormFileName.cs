@@ -160,7 +160,7 @@ namespace RaldeRel
                     // The reply replaces the cached list, so later lookups see the state on the
                     // service.
                     dataFileName = br.CreateFileNameDatasource((JArray)svcResponse);
-                    DialogResult dialogResultSave = MessageBox.Show(MessageFileSaveOk, titleDialogFileSaveOk, MessageBoxButtons.OK, MessageBoxIcon.None);
+                    MessageBox.Show(MessageFileSaveOk, titleDialogFileSaveOk, MessageBoxButtons.OK, MessageBoxIcon.None);
                 }
             }
             else
@@ -231,7 +231,7 @@ namespace RaldeRel
                 dataFileName = br.CreateFileNameDatasource((JArray)svcResponse);
                 // Cleared only after the service has answered, so a failed call keeps the text.
                 tbxfileName.Text = "";
-                DialogResult dialogResultSave = MessageBox.Show(MessageFileDeleteOk, titleDialogFileDeleteOk, MessageBoxButtons.OK, MessageBoxIcon.None);
+                MessageBox.Show(MessageFileDeleteOk, titleDialogFileDeleteOk, MessageBoxButtons.OK, MessageBoxIcon.None);
             }
 
         }
